@@ -271,6 +271,16 @@ public class SelectLocationController {
             background.sizeInMeters = new Vector2(-1, -1);
             background.isStatic = true;
 
+            // A tap on a world's background opens that world's level list.
+            Settings.Location location = (Settings.Location)i;
+            background.OnClick = () => {
+                Settings.location = location;
+                ScenePassageController.instance.LoadScene<SelectLevelController>((a) => {
+                    Destroy();
+                    a();
+                });
+            };
+
             // The camera width is taken as 0.75 of the first background's width.
             if (i == 0)
                 backgroundSizeX = background.sizeInMeters.x * 0.75f;
@@ -469,7 +479,7 @@ public class SelectLocationController {
             facebookButton = new GUIButton("Textures/Interface/Buttons/FBButton", null, 60, 110, null, 200, 120, 0 - layerOffset, true);
             facebookButton.OnClick = () => {
                 if (!BackendController.HasInternet()) {
-                    new MessagePopupMenu("Error", "Internet connection\nunavailable.", null, 10f);
+                    new MessagePopupMenu("Error", "Internet connection\nunavailable.", RestoreScrollBounds, 10f);
                     return;
                 }
 

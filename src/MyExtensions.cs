@@ -1,0 +1,3 @@
+// The menus import this namespace; none of them calls anything from it.
+namespace MyExtensions {
+}
