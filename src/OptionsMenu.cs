@@ -93,7 +93,7 @@ public class OptionsMenu
                 // is made.
                 if (!BackendController.HasInternet())
                 {
-                    new MessagePopupMenu("Error", "Internet connection\nunavailable.");
+                    new MessagePopupMenu("Error", "Internet connection\nunavailable.", null, 10f);
                     return;
                 }
                 if (FacebookController.instance.IsLoggedIn())
