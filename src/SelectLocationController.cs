@@ -243,6 +243,9 @@ public class SelectLocationController {
     /// </summary>
     private void OnProfileUpdated() {
         ScenePassageController.instance.LoadScene<SelectLocationController>((a) => {
+            // A popup open over the old map, such as the options the login came from, closes
+            // with it.
+            UpdateController.RemoveMenus();
             Destroy();
             a();
         });

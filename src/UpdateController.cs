@@ -41,9 +41,10 @@ public class UpdateController : MonoBehaviour {
 
 		GUIController.instance.Update();
 
-		// Timers set while these run wait for the next frame.
-		List<KeyValuePair<float, Actions.VoidVoid>> due = timers.FindAll(timer => timer.Key <= time);
-		timers.RemoveAll(timer => timer.Key <= time);
+		// Only timers due before this frame run, so one set during it, by a click or by another
+		// timer, waits for the next frame.
+		List<KeyValuePair<float, Actions.VoidVoid>> due = timers.FindAll(timer => timer.Key < time);
+		timers.RemoveAll(timer => timer.Key < time);
 		foreach (KeyValuePair<float, Actions.VoidVoid> timer in due) {
 			timer.Value();
 		}

@@ -24,6 +24,9 @@ public class Game {
 		BankMenu.instance = null;
 		RateMenu.instance = null;
 		MainMenuController.instance = null;
+		SelectLocationController.instance = null;
+		SelectLevelController.instance = null;
+		GameController.instance = null;
 		updateController = new GameObject("Game").AddComponent<UpdateController>();
 		updateController.Start();
 		Frame(false);
@@ -53,6 +56,25 @@ public class Game {
 		}
 		Frame(false);
 	}
+
+	/// <summary>Plays from the main menu to the map and, unless told not to, closes the first
+	/// level's info that opens there by itself.</summary>
+	public void ToMap(bool closeInfo = true) {
+		Click("Play");
+		Wait(1);
+		if (closeInfo) {
+			Click("exitButton");
+			Wait(1);
+		}
+	}
+
+	/// <summary>Records one star for the first levels of the first world (the level writes these).</summary>
+	public static void Stars(int levels) {
+		for (int i = 0; i < levels; i++)
+			PlayerPrefs.SetInt("RecordStars0_" + i, 1);
+	}
+
+	public static float CameraY { get { return CameraController.cameraPosition.y; } }
 
 	public void Key(KeyCode key) {
 		Frame(false, key);
