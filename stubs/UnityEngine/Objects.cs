@@ -12,12 +12,8 @@ namespace UnityEngine
 
         public static void Destroy(Object obj)
         {
-            if (obj == null)
-                return;
-            obj.destroyed = true;
-            if (obj is GameObject)
-                foreach (Component c in ((GameObject)obj).components)
-                    c.destroyed = true;
+            if (obj != null)
+                obj.destroyed = true;
         }
     }
 
