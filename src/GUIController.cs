@@ -51,7 +51,7 @@ public class GUIController {
 	GUIObject ObjectAt(Vector2 point) {
 		GUIObject front = null;
 		foreach (GUIObject obj in objects) {
-			if (!obj.isDestroyed && obj.isClickable && obj.Contains(point) && (front == null || obj.layer >= front.layer))
+			if (obj.isClickable && obj.Contains(point) && (front == null || obj.layer >= front.layer))
 				front = obj;
 		}
 		return front;
