@@ -14,7 +14,7 @@ public class BankMenu {
 	List<Vector2> positions;
 	Actions.VoidVoid onEnd;
 	GUIText moneyText;
-	public BankMenu(Actions.VoidVoid onMoneyChange = null, Actions.VoidVoid _onEnd = null, float deltaLayer = 0) {
+	public BankMenu(Actions.VoidVoid onMoneyChange = null, Actions.VoidVoid _onEnd = null, float deltaLayer = 1) {
 		objects = new List<GUIObject>();
 		sizes = new List<Vector2>();
 		positions = new List<Vector2>();

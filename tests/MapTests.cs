@@ -70,6 +70,7 @@ public class MapTests {
 		game.ToMap();
 		game.Click("Bank");
 		game.Wait(1);
+		Assert.True(game.Find("Arrow").layer < game.Find("Black").layer);
 		IAPController.instance.testPays = true;
 		game.Click("$0.99");
 		Assert.Equal(1007, Settings.money);
