@@ -146,7 +146,7 @@ public class InventoryMenu {
 				} else if (number == 2) {
 					skillName = "Bomb";
 				}
-				AnalyticsController.instance.LogTransaction(moneyToSpend, "Skill" + (number+1),"Booster",1);
+				AnalyticsController.instance.LogTransaction(moneyToSpend, skillName,"Booster",1);
 			}
 		};
 		buy.OnButtonDown = delegate {

@@ -85,14 +85,19 @@ public class OutOfMovesMenu
                     // open and unchanged.
                     if(result > 0)
                     {
-                        onFirstAction();
+                        if(onFirstAction != null) onFirstAction();
                         // Destroy(false) skips onEnd, because this closes by granting moves, not
                         // by declining. The video elements are then destroyed at once and taken
-                        // out of objects, so the fade-out loop does not destroy them again.
+                        // out of objects, with their sizes and positions, so the fade-out loop
+                        // does not destroy them again and the rest keep their own.
                         Destroy(false);
                         videoText.Destroy();
                         videoButton.Destroy();
+                        sizes.RemoveAt(objects.IndexOf(videoText));
+                        positions.RemoveAt(objects.IndexOf(videoText));
                         objects.Remove(videoText);
+                        sizes.RemoveAt(objects.IndexOf(videoButton));
+                        positions.RemoveAt(objects.IndexOf(videoButton));
                         objects.Remove(videoButton);
                     }
                 });
@@ -160,7 +165,7 @@ public class OutOfMovesMenu
                 // Coins are deducted before the moves are granted, and the menu then closes
                 // without calling onEnd.
                 Settings.money -= cost;
-                onFirstAction();
+                if(onFirstAction != null) onFirstAction();
                 Destroy(false);
             }
         };

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using System.Globalization;
 
 
 public class SelectLevelController
@@ -252,10 +253,10 @@ public class SelectLevelController
 			                {
 				Settings.level = level;
 				Settings.levelTargets = new GameController.LevelTargets(levelParams[level][3]);
-				Settings.wordsToAddOnStart = float.Parse(levelParams[level][0]);
-				Settings.emptyChance = float.Parse(levelParams[level][1]);
+				Settings.wordsToAddOnStart = float.Parse(levelParams[level][0], CultureInfo.InvariantCulture);
+				Settings.emptyChance = float.Parse(levelParams[level][1], CultureInfo.InvariantCulture);
 				string[] pointsToStarsStrings = levelParams[level][2].Split('&');
-				Settings.pointsToStars = new Vector3(float.Parse(pointsToStarsStrings[0]), float.Parse(pointsToStarsStrings[1]), float.Parse(pointsToStarsStrings[2]));
+				Settings.pointsToStars = new Vector3(float.Parse(pointsToStarsStrings[0], CultureInfo.InvariantCulture), float.Parse(pointsToStarsStrings[1], CultureInfo.InvariantCulture), float.Parse(pointsToStarsStrings[2], CultureInfo.InvariantCulture));
 				
 				Settings.blockers = new List<Vector2>();
 				string[] blockersStrings = levelParams[level][4].Split('&');
@@ -273,10 +274,10 @@ public class SelectLevelController
 				{
 					// Empty entries are skipped, so an empty field yields an empty cooldown list.
 					if(hintCooldownsStrings[j] == string.Empty)continue;
-					Settings.hintCooldowns.Add(float.Parse(hintCooldownsStrings[j]));
+					Settings.hintCooldowns.Add(float.Parse(hintCooldownsStrings[j], CultureInfo.InvariantCulture));
 				}
 				
-				Settings.emptyChance = float.Parse(levelParams[level][1]);
+				Settings.emptyChance = float.Parse(levelParams[level][1], CultureInfo.InvariantCulture);
 				
 				// The seventh field is optional. Lines without it fall back to the fixed move
 				// limit, cost and award below.

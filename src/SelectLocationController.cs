@@ -1,6 +1,7 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 
 public class SelectLocationController {
 	/* global pointers */
@@ -101,7 +102,7 @@ public class SelectLocationController {
 					
 					Settings.replayLevel = () => {
 						ScenePassageController.instance.LoadScene<GameController>((a) => {
-							GamePullController.Destroy();
+							Destroy();
 							
 							a();
 						});
@@ -156,12 +157,12 @@ public class SelectLocationController {
                 Settings.level = k;
                 Settings.levelTargets = new GameController.LevelTargets(levelParams[k][3]);
                 // Field 0 is the word count, field 1 the empty chance, and field 2 three
-                // '&'-separated star thresholds. float.Parse uses the current culture's decimal
-                // separator.
-                Settings.wordsToAddOnStart = float.Parse(levelParams[k][0]);
-                Settings.emptyChance = float.Parse(levelParams[k][1]);
+                // '&'-separated star thresholds, with a dot as the decimal separator whatever the
+                // culture.
+                Settings.wordsToAddOnStart = float.Parse(levelParams[k][0], CultureInfo.InvariantCulture);
+                Settings.emptyChance = float.Parse(levelParams[k][1], CultureInfo.InvariantCulture);
                 string[] pointsToStars = levelParams[k][2].Split('&');
-                Settings.pointsToStars = new Vector3(float.Parse(pointsToStars[0]), float.Parse(pointsToStars[1]), float.Parse(pointsToStars[2]));
+                Settings.pointsToStars = new Vector3(float.Parse(pointsToStars[0], CultureInfo.InvariantCulture), float.Parse(pointsToStars[1], CultureInfo.InvariantCulture), float.Parse(pointsToStars[2], CultureInfo.InvariantCulture));
                 Settings.blockers = new List<Vector2>();
                 string[] blockersStrings = levelParams[k][4].Split('&');
                 for (int j = 0; j < blockersStrings.Length; j++) {
@@ -179,9 +180,9 @@ public class SelectLocationController {
                     if (hintCooldownsStrings[j] == string.Empty)
                         continue;
 
-                    Settings.hintCooldowns.Add(float.Parse(hintCooldownsStrings[j]));
+                    Settings.hintCooldowns.Add(float.Parse(hintCooldownsStrings[j], CultureInfo.InvariantCulture));
                 }
-                Settings.emptyChance = float.Parse(levelParams[k][1]);
+                Settings.emptyChance = float.Parse(levelParams[k][1], CultureInfo.InvariantCulture);
 
                 // Field 6, "limit&cost&award", is optional. Lines with fewer fields fall back to 2
                 // moves, 2000 cost and 2 awarded moves.

@@ -1,3 +1,4 @@
+using System.Globalization;
 using Xunit;
 
 public class LevelTests {
@@ -9,6 +10,7 @@ public class LevelTests {
 	[Fact]
 	public void LevelListStartsOpenLinesAndLeavesForTheMapAfterTheTwentieth() {
 		Game game = new Game();
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE"); // a comma for decimals; the files use a dot
 		game.ToMap();
 		for (int i = 0; i < 4; i++)
 			game.Drag(540, 300, 540, 1800); // up to the last world
@@ -22,6 +24,7 @@ public class LevelTests {
 		ClickLine(game, 0);
 		Assert.NotNull(GameController.instance);
 		Assert.NotNull(game.Find("Level 1"));
+		Assert.Equal(0.25f, Settings.emptyChance); // 6|0.25|...
 
 		SelectLocationController map = SelectLocationController.instance;
 		for (int i = 0; i < 19; i++)
@@ -72,12 +75,20 @@ public class LevelTests {
 		game.Click("OrangeButton");
 		Assert.Null(OutOfMovesMenu.instance);
 		Assert.NotNull(game.Find("Moves: 2"));
+		game.Wait(0.1f); // closing, each piece keeps its own shape
+		Assert.Equal(game.Find("Bank").sizeInMeters.x, game.Find("Bank").sizeInMeters.y);
 
 		Settings.money = 2500;
 		RunOut();
 		game.Click("2000");
 		Assert.Equal(500, Settings.money);
 		Assert.NotNull(game.Find("Moves: 2"));
+
+		new OutOfMovesMenu(30); // with no callback for the moves
+		game.Wait(1);
+		game.Click("30");
+		Assert.Equal(470, Settings.money);
+		Assert.Null(OutOfMovesMenu.instance);
 
 		RunOut();
 		game.Click("exitButton");

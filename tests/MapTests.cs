@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 using Xunit;
 
@@ -28,6 +29,7 @@ public class MapTests {
 	[Fact]
 	public void TheNextLevelsInfoOpensByItselfAndItsPlayStartsTheLevel() {
 		Game game = new Game();
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE"); // a comma for decimals; the files use a dot
 		Game.Stars(17);
 		game.Click("Play");
 		Assert.Null(LevelInfoMenu.instance);
@@ -47,6 +49,10 @@ public class MapTests {
 		Assert.Equal(new List<Vector2> { new Vector2(4, 3), new Vector2(4, 2) }, Settings.blockers);
 		Assert.Equal(new List<float> { 27, 47, 67 }, Settings.hintCooldowns);
 		Assert.Equal(new[] { 17, 925, 5 }, new[] { Settings.moveLimit, Settings.buyMovesCost, Settings.buyMovesAward });
+
+		// A profile update during play leaves the player in the level.
+		FacebookController.instance.CallFBLogin();
+		Assert.NotNull(game.Find("Move"));
 	}
 
 	[Fact]
