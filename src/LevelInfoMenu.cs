@@ -36,24 +36,24 @@ public class LevelInfoMenu {
 		objects.Add(new GUIImage("Textures/Interface/Options/Window", -1f - deltaLayer,new Vector2(0,0),new Vector2(-1,-1)));
 		// The press moves the label by a relative -0.2. Release restores an absolute position that
 		// includes cameraPosition, because Scale has already placed it in camera space.
-		GUIText authorsText = new GUIText("Play",-0.4f - deltaLayer,new Vector2(0,-7f),new Vector2(0.4f,0.4f),GUIText.FontName.Font5,false,TextAnchor.MiddleCenter);
-		authorsText.textColor = new Color(0.19f,0.21f,0.21f,1);
-		GUIText level_text = new GUIText("Level " + (level+1).ToString(),-0.4f - deltaLayer,new Vector2(0,8.5f),new Vector2(0.4f,0.4f),GUIText.FontName.Font5,false,TextAnchor.MiddleCenter);
-		objects.Add(authorsText);
-		objects.Add(level_text);
+		GUIText playText = new GUIText("Play",-0.4f - deltaLayer,new Vector2(0,-7f),new Vector2(0.4f,0.4f),GUIText.FontName.Font5,false,TextAnchor.MiddleCenter);
+		playText.textColor = new Color(0.19f,0.21f,0.21f,1);
+		GUIText levelText = new GUIText("Level " + (level+1).ToString(),-0.4f - deltaLayer,new Vector2(0,8.5f),new Vector2(0.4f,0.4f),GUIText.FontName.Font5,false,TextAnchor.MiddleCenter);
+		objects.Add(playText);
+		objects.Add(levelText);
 
-		GUIButton authors = new GUIButton("Textures/Interface/Buttons/GreenButton", -0.6f - deltaLayer,new Vector2(0,-7.5f),new Vector2(-1,-1));
-		authors.OnButtonDown = delegate {
-			authorsText.positionInMeters += new Vector2(0,-0.2f);
-			authors.textureName = "Textures/Interface/Buttons/GreenButtonPushed";
+		GUIButton play = new GUIButton("Textures/Interface/Buttons/GreenButton", -0.6f - deltaLayer,new Vector2(0,-7.5f),new Vector2(-1,-1));
+		play.OnButtonDown = delegate {
+			playText.positionInMeters += new Vector2(0,-0.2f);
+			play.textureName = "Textures/Interface/Buttons/GreenButtonPushed";
 		};
-		authors.OnButtonUp = delegate {
-			authorsText.positionInMeters = new Vector2(0,-7f) + CameraController.cameraPosition;
-			authors.textureName = "Textures/Interface/Buttons/GreenButton";
+		play.OnButtonUp = delegate {
+			playText.positionInMeters = new Vector2(0,-7f) + CameraController.cameraPosition;
+			play.textureName = "Textures/Interface/Buttons/GreenButton";
 		};
 		// Starting the level closes with wasBack false, so onEnd runs only when the exit button is
 		// used.
-		authors.OnClick = delegate {
+		play.OnClick = delegate {
 			if (onFirstAction != null)
 				onFirstAction();
 			Destroy(false);
@@ -70,7 +70,7 @@ public class LevelInfoMenu {
 			Destroy();
 		};
 
-		objects.Add(authors);
+		objects.Add(play);
 		objects.Add(back);
 
 		// Empty stars are always drawn. Filled stars below reuse the same positions, sizes and
@@ -107,14 +107,14 @@ public class LevelInfoMenu {
 			objects.Add(recordText);
 		}
 		else {
-			GUIImage bear = new GUIImage();
-			bear.layer = -4.4f - popupPanelLayer;
-			bear.texture = ResourcesController.Load("Textures/Interface/Map/CuteDeer") as Texture;
-			bear.sizeInMeters = new Vector2(8.5f,8.5f);
-			bear.positionInMeters = deltaPosPopup + new Vector2(0,-1.85f);
-			bear.isStatic = true;
-			bear.isClickable = false;
-			objects.Add(bear);
+			GUIImage deer = new GUIImage();
+			deer.layer = -4.4f - popupPanelLayer;
+			deer.texture = ResourcesController.Load("Textures/Interface/Map/CuteDeer") as Texture;
+			deer.sizeInMeters = new Vector2(8.5f,8.5f);
+			deer.positionInMeters = deltaPosPopup + new Vector2(0,-1.85f);
+			deer.isStatic = true;
+			deer.isClickable = false;
+			objects.Add(deer);
 		}
 		// Stars are counted by thresholds, so a value above 3 shows three filled stars and zero or
 		// less shows none.
