@@ -39,25 +39,25 @@ public class OptionsMenu
 
         // A firstAction starting with "about" (any case) selects the green button and also adds
         // the login button below. Any other text gets the red button and no login button.
-        string tex = firstAction.ToLower().StartsWith("about") ? "Textures/Interface/Buttons/GreenButton" : "Textures/Interface/Buttons/RedButton";
-        string texP = firstAction.ToLower().StartsWith("about") ? "Textures/Interface/Buttons/GreenButtonPushed" : "Textures/Interface/Buttons/RedButtonPushed";
+        string buttonTexture = firstAction.ToLower().StartsWith("about") ? "Textures/Interface/Buttons/GreenButton" : "Textures/Interface/Buttons/RedButton";
+        string pushedTexture = firstAction.ToLower().StartsWith("about") ? "Textures/Interface/Buttons/GreenButtonPushed" : "Textures/Interface/Buttons/RedButtonPushed";
 
-        GUIText authorsText = new GUIText(firstAction, -0.4f - deltaLayer, new Vector2(0f, -1f), new Vector2(0.4f, 0.4f), GUIText.FontName.Font5, false, TextAnchor.MiddleCenter);
-        authorsText.textColor = new Color(0, 0, 0);
-        objects.Add(authorsText);
-        GUIButton authors = new GUIButton(tex, -0.6f - deltaLayer, new Vector2(0f, -1f), new Vector2(-1, -1), true);
-        authors.OnButtonDown = delegate () {
-            authorsText.positionInMeters += new Vector2(0, -0.2f);
-            authors.textureName = texP;
+        GUIText firstActionText = new GUIText(firstAction, -0.4f - deltaLayer, new Vector2(0f, -1f), new Vector2(0.4f, 0.4f), GUIText.FontName.Font5, false, TextAnchor.MiddleCenter);
+        firstActionText.textColor = new Color(0, 0, 0);
+        objects.Add(firstActionText);
+        GUIButton firstActionButton = new GUIButton(buttonTexture, -0.6f - deltaLayer, new Vector2(0f, -1f), new Vector2(-1, -1), true);
+        firstActionButton.OnButtonDown = delegate () {
+            firstActionText.positionInMeters += new Vector2(0, -0.2f);
+            firstActionButton.textureName = pushedTexture;
         };
-        authors.OnButtonUp = delegate () {
+        firstActionButton.OnButtonUp = delegate () {
             // The position is reset absolutely to the unscaled base plus the camera, not by
             // undoing the -0.2 shift. This keeps repeated presses from drifting, and it matches
             // the open menu once the scale has reached 1.
-            authorsText.positionInMeters = new Vector2(0f, -1f) + CameraController.cameraPosition;
-            authors.textureName = tex;
+            firstActionText.positionInMeters = new Vector2(0f, -1f) + CameraController.cameraPosition;
+            firstActionButton.textureName = buttonTexture;
         };
-        authors.OnClick = delegate () {
+        firstActionButton.OnClick = delegate () {
             onFirstAction();
         };
 
@@ -119,7 +119,7 @@ public class OptionsMenu
             Destroy();
         };
 
-        objects.Add(authors);
+        objects.Add(firstActionButton);
         objects.Add(back);
 
         // The textures are rebuilt from Settings.music on every press and release, not cached.
@@ -207,7 +207,6 @@ public class OptionsMenu
     {
         if (facebookText != null)
         {
-            facebookText.text = FacebookController.instance.IsLoggedIn() ? "Logout" : "Login";
             facebookText.text = FacebookController.instance.IsLoggedIn() ? "Logout" : "Login";
         }
     }
