@@ -136,8 +136,8 @@ public class SelectLocationController {
         // level, with fields split by '|'.
         TextAsset asset = ResourcesController.Load((location + 1) + string.Empty, false) as TextAsset;
 
-        string FileContent = asset.text;
-        string[] lines = FileContent.Split('\n');
+        string fileContent = asset.text;
+        string[] lines = fileContent.Split('\n');
         List<List<string>> levelParams = new List<List<string>>();
         for (int i = 0; i < lines.Length; i++) {
             levelParams.Add(new List<string>(lines[i].Split('|')));
@@ -182,7 +182,6 @@ public class SelectLocationController {
 
                     Settings.hintCooldowns.Add(float.Parse(hintCooldownsStrings[j], CultureInfo.InvariantCulture));
                 }
-                Settings.emptyChance = float.Parse(levelParams[k][1], CultureInfo.InvariantCulture);
 
                 // Field 6, "limit&cost&award", is optional. Lines with fewer fields fall back to 2
                 // moves, 2000 cost and 2 awarded moves.
@@ -328,7 +327,7 @@ public class SelectLocationController {
             
             for (int j=0; j<columns; j++) {
                 float x = UnityEngine.Random.Range(backgrounds[i].sizeInMeters.x / -2, backgrounds[i].sizeInMeters.x / 2);
-                float y = (float)j * (columnHeight / columns) + backgrounds[i].positionInMeters.y - backgrounds[i].sizeInMeters.y / 2;
+                float y = j * (columnHeight / columns) + backgrounds[i].positionInMeters.y - backgrounds[i].sizeInMeters.y / 2;
                 y += 6;
 
 
@@ -351,7 +350,6 @@ public class SelectLocationController {
         // Deferred by one timer tick, then the camera is clamped to the range where the map still
         // fills the screen.
         UpdateController.Timer(0, () => {
-            CameraController.cameraPosition = new Vector2(0, minCameraY);
             CameraController.cameraPosition = new Vector2(0, Mathf.Clamp(highestLevelPos.y, minCameraY, maxCameraY));
         });
 
@@ -539,7 +537,6 @@ public class SelectLocationController {
 
     private void OnFacebookLogin(bool success, string token) {
         if (inviteText != null) {
-            inviteText.text = (FacebookController.instance.IsLoggedIn() ? "Invite" : "Login");
             inviteText.text = (FacebookController.instance.IsLoggedIn() ? "Invite" : "Login");
         }
     }
