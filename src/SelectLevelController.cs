@@ -100,14 +100,14 @@ public class SelectLevelController
 			int target = targets.targets[(GameController.LevelTargets.LevelTarget)i];
 			
 			// Single-digit counts are padded to two characters, for example 5 becomes "05".
-			GUIText t = new GUIText((target >= 10 ? string.Empty : "0") + target + string.Empty, -3f - theLayer, line.positionInMeters - new Vector2(5.5f , -1.9f) + new Vector2(foundTargets * 3.5f, 0), new Vector2(0.16f, 0.16f), GUIText.FontName.Font5, true, TextAnchor.UpperLeft, false);
+			GUIText targetText = new GUIText((target >= 10 ? string.Empty : "0") + target, -3f - theLayer, line.positionInMeters - new Vector2(5.5f , -1.9f) + new Vector2(foundTargets * 3.5f, 0), new Vector2(0.16f, 0.16f), GUIText.FontName.Font5, true, TextAnchor.UpperLeft, false);
 			
-			GUIImage ii = new GUIImage(true);
-			ii.layer = -3f - theLayer;
-			ii.texture = ResourcesController.Load("Textures/Interface/" + (GameController.LevelTargets.LevelTarget)i, false) as Texture;
-			ii.sizeInMeters = new Vector2(-1f, -1f);
-			ii.positionInMeters = t.positionInMeters +  new Vector2(ii.sizeInMeters.x / 2f + 1.7f, -0.7f);
-			ii.isStatic = true;
+			GUIImage targetIcon = new GUIImage(true);
+			targetIcon.layer = -3f - theLayer;
+			targetIcon.texture = ResourcesController.Load("Textures/Interface/" + (GameController.LevelTargets.LevelTarget)i, false) as Texture;
+			targetIcon.sizeInMeters = new Vector2(-1f, -1f);
+			targetIcon.positionInMeters = targetText.positionInMeters +  new Vector2(targetIcon.sizeInMeters.x / 2f + 1.7f, -0.7f);
+			targetIcon.isStatic = true;
 		}
 		
 		//record
@@ -195,17 +195,17 @@ public class SelectLevelController
 		// level, with fields split by '|'. It needs at least twenty lines with six fields each, or
 		// indexing throws.
 		TextAsset textAsset = ResourcesController.Load(((int)Settings.location + 1)+string.Empty, false) as TextAsset;
-		string lToCombine = textAsset.text;
-		string[] lArray1 = lToCombine.Split('\n');
+		string fileContent = textAsset.text;
+		string[] lines = fileContent.Split('\n');
 		
 		List<List<string>> levelParams = new List<List<string>>();
 		
-		for (int i = 0; i < lArray1.Length; i++)
+		for (int i = 0; i < lines.Length; i++)
 		{
 			// Field 0 is words to add on start, 1 is empty chance, 2 is star thresholds joined by
 			// '&', 3 is targets, 4 is blockers, 5 is hint cooldowns, and 6 is optional move
 			// settings.
-			levelParams.Add(new List<string>(lArray1[i].Split('|')));
+			levelParams.Add(new List<string>(lines[i].Split('|')));
 		}
 		
 		background = new GUIImage(true);
@@ -216,7 +216,7 @@ public class SelectLevelController
 		background.isClickable = false;
 		
 		//top
-		GUIImage bg = new GUIImage("Textures/Interface/SelectLevel/TopBar", 540f, 157.5f, null, null, 1080, 315, -2.5f, true);
+		GUIImage topBar = new GUIImage("Textures/Interface/SelectLevel/TopBar", 540f, 157.5f, null, null, 1080, 315, -2.5f, true);
 		
 		//options
 		GUIButton options = new GUIButton("Textures/Interface/Options", null, 108f, 78f, null, 140, 140, -2f, true);
@@ -277,8 +277,6 @@ public class SelectLevelController
 					Settings.hintCooldowns.Add(float.Parse(hintCooldownsStrings[j], CultureInfo.InvariantCulture));
 				}
 				
-				Settings.emptyChance = float.Parse(levelParams[level][1], CultureInfo.InvariantCulture);
-				
 				// The seventh field is optional. Lines without it fall back to the fixed move
 				// limit, cost and award below.
 				if(levelParams[level].Count >= 7)
@@ -299,7 +297,7 @@ public class SelectLevelController
 		
 		// foundLevels counts only the lines built unlocked, so this shows how many of the twenty
 		// are open.
-		GUIText toCount = new GUIText(foundLevels + "@20", 50f, 70f, null, null, new Vector2(7f, 7f), GUIText.FontName.Font5, -2f, TextAnchor.UpperLeft, true, false);
+		GUIText foundLevelsText = new GUIText(foundLevels + "@20", 50f, 70f, null, null, new Vector2(7f, 7f), GUIText.FontName.Font5, -2f, TextAnchor.UpperLeft, true, false);
 	}
 	
 	void Update(float deltaTime)
