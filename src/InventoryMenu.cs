@@ -49,16 +49,15 @@ public class InventoryMenu {
 		moneyText.textColor = new Color(0.19f,0.21f,0.21f,1);
 		objects.Add(new GUIImage("Textures/Interface/Options/Panel", -0.6f + deltaLayer,new Vector2(0,-11.03f),new Vector2(-1,-1)));
 		objects.Add(moneyText);
-		GUIImage Coin = new GUIImage("Textures/Interface/Achievments/Coin",-0.4f - deltaLayer,new Vector2(-3.5f,-11),new Vector2(2.25f,2.25f));
-		objects.Add(Coin);
+		GUIImage coin = new GUIImage("Textures/Interface/Achievments/Coin",-0.4f - deltaLayer,new Vector2(-3.5f,-11),new Vector2(2.25f,2.25f));
+		objects.Add(coin);
 		GUIButton bank = new GUIButton("Textures/Interface/Buttons/Bank", -0.5f - deltaLayer,new Vector2(3.5f,-11), new Vector2(2.5f,2.5f));
 		bank.OnClick = delegate {
 			// The delegate re-reads Settings.money into this window's coin label, so the count
 			// shown here follows whatever the bank changes.
-			float deltaY = 10f - deltaLayer;
 			new BankMenu(delegate {
 				moneyText.text = Settings.money.ToString();
-			}, null, deltaY);
+			}, null, 10f - deltaLayer);
 		};
 		bank.OnButtonDown = delegate {
 			bank.texture = ResourcesController.LoadIgnore("Textures/Interface/Buttons/BankPushed") as Texture;
@@ -125,7 +124,7 @@ public class InventoryMenu {
 		GUIText toSpend =new GUIText(moneyToSpend.ToString(),-0.5f + deltaLayer,new Vector2(4.6f,-2.06f + deltaY),new Vector2(0.3f,0.3f),GUIText.FontName.Font5,false,TextAnchor.MiddleRight);
 		toSpend.textColor = new Color(0.19f,0.21f,0.21f,1);
 		objects.Add(toSpend);
-		GUIImage Coin = new GUIImage("Textures/Interface/Achievments/Coin",-0.4f + deltaLayer,new Vector2(5.7f,-2.02f + deltaY),new Vector2(2f,2f));
+		GUIImage coin = new GUIImage("Textures/Interface/Achievments/Coin",-0.4f + deltaLayer,new Vector2(5.7f,-2.02f + deltaY),new Vector2(2f,2f));
 		GUIButton buy = new GUIButton("Textures/Interface/Buttons/GreenButton", -0.6f + deltaLayer,new Vector2(4.2f, -2.18f + deltaY), new Vector2(5.7f,3.5f));
 		buy.OnClick = delegate {
 			// With too few coins the click does nothing at all. A purchase costs exactly the row
@@ -153,16 +152,16 @@ public class InventoryMenu {
 			// While pressed, the price and coin drop to follow the pushed button texture. Release
 			// writes back the exact original coordinates, not a relative offset.
 			toSpend.positionInMeters = new Vector2(4.6f,-2.14f + deltaY);
-			Coin.positionInMeters = new Vector2(5.7f,-2.14f + deltaY);
+			coin.positionInMeters = new Vector2(5.7f,-2.14f + deltaY);
 			buy.textureName = "Textures/Interface/Buttons/GreenButtonPushed";
 		};
 		buy.OnButtonUp = delegate {
 			toSpend.positionInMeters = new Vector2(4.6f,-2.06f + deltaY);
-			Coin.positionInMeters = new Vector2(5.7f,-2.02f + deltaY);
+			coin.positionInMeters = new Vector2(5.7f,-2.02f + deltaY);
 			buy.textureName = "Textures/Interface/Buttons/GreenButton";
 		};
 		objects.Add(buy);
-		objects.Add(Coin);
+		objects.Add(coin);
 	}
 	/// <summary>
 	/// Closes at once, with no shrink animation. onEnd runs before the update is unregistered.

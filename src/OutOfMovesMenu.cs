@@ -47,15 +47,15 @@ public class OutOfMovesMenu
 
         // This shows the number of moves granted, as "+" followed by Settings.buyMovesAward, not
         // the coin price.
-        GUIText costText = new GUIText("+" + Settings.buyMovesAward.ToString(), -0.4f - deltaLayer, new Vector2(-0.9f, 3.25f), new Vector2(0.6f, 0.6f), GUIText.FontName.Font5, false, TextAnchor.MiddleCenter);
-        costText.textColor = new Color(0.19f, 0.21f, 0.21f);
+        GUIText awardText = new GUIText("+" + Settings.buyMovesAward.ToString(), -0.4f - deltaLayer, new Vector2(-0.9f, 3.25f), new Vector2(0.6f, 0.6f), GUIText.FontName.Font5, false, TextAnchor.MiddleCenter);
+        awardText.textColor = new Color(0.19f, 0.21f, 0.21f);
         GUIText movesText = new GUIText("moves", -0.4f - deltaLayer, new Vector2(0f, 0.8f), new Vector2(0.3f, 0.3f), GUIText.FontName.Font5, false, TextAnchor.MiddleCenter);
         movesText.textColor = new Color(0.19f, 0.21f, 0.21f);
 
         objects.Add(moneyText);
         objects.Add(titleText);
         objects.Add(youText);
-        objects.Add(costText);
+        objects.Add(awardText);
         objects.Add(movesText);
 
         // The video button exists only if a video can be shown when the menu is built. Without it,
@@ -112,12 +112,11 @@ public class OutOfMovesMenu
         GUIButton bank = new GUIButton("Textures/Interface/Buttons/Bank", -0.5f - deltaLayer, new Vector2(3.5f, -11f), new Vector2(2.5f, 2.5f), true);
         bank.OnClick = delegate ()
         {
-            float w = 10f - deltaLayer;
             new BankMenu(delegate () {
                 // When the bank closes, the coin label is refreshed so it shows any coins bought
                 // there.
                 moneyText.text = Settings.money.ToString();
-            },null,w);
+            },null,10f - deltaLayer);
         };
         bank.OnButtonDown = delegate ()
         {
@@ -134,7 +133,7 @@ public class OutOfMovesMenu
         float buyY = -5.3f;
         // The price is right-anchored so it ends at buyX + 0.4 with the coin icon at buyX + 1.7.
         // With buyX 3.9, the text ends at 4.3 and the coin sits at 5.6.
-        GUIText priceText = new GUIText(string.Empty + cost.ToString(), -0.4f - deltaLayer, new Vector2(buyX + 0.4f, buyY), new Vector2(0.3f, 0.3f), GUIText.FontName.Font5, false, TextAnchor.MiddleRight);
+        GUIText priceText = new GUIText(cost.ToString(), -0.4f - deltaLayer, new Vector2(buyX + 0.4f, buyY), new Vector2(0.3f, 0.3f), GUIText.FontName.Font5, false, TextAnchor.MiddleRight);
 
         priceText.textColor = new Color(0.19f, 0.21f, 0.21f);
 
@@ -155,10 +154,9 @@ public class OutOfMovesMenu
             // equal to cost is enough to buy.
             if(Settings.money < cost)
             {
-                float q = 10f - deltaLayer;
                 new BankMenu(delegate () {
                     moneyText.text = Settings.money.ToString();
-                }, null, q);
+                }, null, 10f - deltaLayer);
             }
             else
             {
