@@ -25,7 +25,7 @@ public class MainMenuController
 	{
         // The flag is sticky: once true it stays true; while false it becomes the inverse of
         // preorder, so the default constructor leaves it false.
-        isPreordered = !isPreordered ? !preorder : true;
+        isPreordered = isPreordered || !preorder;
 		// Tears down the previous menu first so its music is removed before this instance takes
 		// the static slot.
 		if(instance != null) instance.Destroy();
@@ -204,7 +204,7 @@ public class MainMenuController
 
 		AnimationController.Update(deltaTime);
 		// Friction scales with meters per screen pixel, e.g. 38.4 m over 1920 px gives 0.02.
-		SlideController.frictionDelta = (CameraController.widthInMeters / Screen.width) * 1.0f;
+		SlideController.frictionDelta = CameraController.widthInMeters / Screen.width;
 		SlideController.instance.Update(deltaTime);
 	}
 

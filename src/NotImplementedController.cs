@@ -28,7 +28,7 @@ public class NotImplementedController
 
 	void Create()
 	{
-		GUIText omg = new GUIText(Settings.GetText("InDevelopment"), 0.0f, new Vector2(0f, 0f), new Vector2(0.2f, 0.2f), GUIText.FontName.Font5, true, TextAnchor.MiddleCenter, false); //Create InDev text
+		GUIText inDevelopmentText = new GUIText(Settings.GetText("InDevelopment"), 0.0f, new Vector2(0f, 0f), new Vector2(0.2f, 0.2f), GUIText.FontName.Font5, true, TextAnchor.MiddleCenter, false); //Create InDev text
 
 		UpdateController.Timer(2.0f, delegate //After 2 seconds go to location selection
 		{
