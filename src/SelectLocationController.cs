@@ -267,7 +267,7 @@ public class SelectLocationController {
         List<GUIButton> backgrounds = new List<GUIButton>();
 
         mapHeight = 0;
-        for (int i=0; i<4; i++) {
+        for (int i=0; i<backgroundNames.Length; i++) {
             GUIButton background = new GUIButton(true);
             background.layer = -2 - layerOffset;
             background.texture = ResourcesController.Load("Textures/Interface/Map/" + backgroundNames[i], false) as Texture;
@@ -297,7 +297,7 @@ public class SelectLocationController {
         mapHeight += 10;
 
         float height = 0;
-        for (int i=0; i<4; i++) {
+        for (int i=0; i<backgrounds.Count; i++) {
             backgrounds[i].positionInMeters = new Vector2(0, mapHeight / -2 + backgrounds[i].sizeInMeters.y / 2 + height);
 
             // The bottom edge of each background is the base that the level icon offsets are
@@ -318,7 +318,7 @@ public class SelectLocationController {
         // Worlds above the first world with an unplayed level are covered with 30 rows of clouds
         // at random x. Random.Range with int arguments excludes the maximum, so only Cloud1 and
         // Cloud2 appear here.
-        for (int i = 0; i < 4; i++) {
+        for (int i = 0; i < backgrounds.Count; i++) {
             if (i <= highestUnlockedWorld)
                 continue;
 
